@@ -227,8 +227,19 @@ namespace CPU_Meter_2
 
             menu_diskInUse.IsChecked = Settings._a_ShowDiskUsage;
 
+            netAvlMenu.IsChecked = Settings._a_ShowNetworkAvailability;
+
+            radiobt_ShowAnim.IsChecked = Settings._a_AppPerformance == Settings.AppPerformance.ShowAnimations;
+            radiobt_HiPerf_AutoAdjust.IsChecked = Settings._a_AppPerformance == Settings.AppPerformance.AutoAdjust;
+            radiobt_HiPerf_NoAnim.IsChecked = Settings._a_AppPerformance == Settings.AppPerformance.NoAnimation;
+
             if (Settings._AppLanguage == Settings.AppLanguage.Hindi)
             {
+                hindLang.IsChecked = true;
+            }
+            else
+            {
+                engLang.IsChecked = true;
             }
 
             #endregion
