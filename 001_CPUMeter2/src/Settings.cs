@@ -186,7 +186,7 @@ namespace CPU_Meter_2
             }
         }
 
-        private static Visibility VisibleIf(bool show)
+        internal static Visibility VisibleIf(bool show)
         {
             return show ? Visibility.Visible : Visibility.Hidden;
         }

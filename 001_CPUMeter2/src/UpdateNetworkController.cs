@@ -1,5 +1,4 @@
 using System.Net.NetworkInformation;
-using System.Windows;
 using System.Windows.Forms;
 
 namespace CPU_Meter_2
@@ -35,7 +34,7 @@ namespace CPU_Meter_2
                 bool available = NetworkInterface.GetIsNetworkAvailable();
                 win.NetBar.Background = available ? System.Windows.Media.Brushes.LimeGreen : System.Windows.Media.Brushes.Red;
                 win.netIndic_tip.Content = (available ? "Network is available." : "Network is not available.") + "\n\n" + DashbResources.MoreSystemInfoText;
-                win.NetBar.Visibility = Settings._a_ShowNetworkAvailability ? Visibility.Visible : Visibility.Hidden;
+                win.NetBar.Visibility = Settings.VisibleIf(Settings._a_ShowNetworkAvailability);
             }
         }
     }
