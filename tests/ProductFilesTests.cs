@@ -23,7 +23,7 @@ public class ProductFilesTests : IDisposable
     }
 
     [Fact]
-    public void GetFiles_lists_a_file_or_a_folder_tree_and_counts_its_folders()
+    public void GetFiles_lists_a_file_or_a_folder_with_or_without_its_subfolders_and_counts_its_folders()
     {
         string file = Path.Combine(root, "top.txt");
         string inner = Path.Combine(Path.Combine(root, "a"), "inner.txt");
@@ -40,6 +40,9 @@ public class ProductFilesTests : IDisposable
         files.Sort();
         Assert.Equal(new List<string> { inner, file }, files);
         Assert.Equal(3, count);
+
+        Assert.Equal(new List<string> { file }, new DirProcessor().GetFiles(root, false, false, false, out count));
+        Assert.Equal(1, count);
     }
 
     [Fact]

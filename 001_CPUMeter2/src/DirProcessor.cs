@@ -38,8 +38,9 @@ namespace CPU_Meter_2
 
         string[] systemDirs = { "System Volume Information", "$RECYCLE.BIN" };
         /// <summary>
-        /// Recursive collector. The count includes every directory visited, the root included, so a
-        /// root with two empty subfolders gives 3.
+        /// Recursive collector; it goes into subdirectories only when IncludeSubDir is set. The count
+        /// includes every directory visited, the root included, so a root with two empty subfolders
+        /// gives 3, or 1 without IncludeSubDir.
         /// </summary>
         private List<string> getDirFiles(string dirPath, bool IgnoreDirListingErr, bool IncludeSubDir, out int dircounts)
         {
@@ -65,6 +66,7 @@ namespace CPU_Meter_2
                 foreach (string dir in Directory.GetDirectories(dirPath))
                 {
                     int counter2 = 0;
+                    if (IncludeSubDir)
                     {
                         FilesList.AddRange(getDirFiles(dir, IgnoreDirListingErr, IncludeSubDir, out counter2));
                         counter += counter2;
