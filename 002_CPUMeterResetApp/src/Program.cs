@@ -66,8 +66,10 @@ namespace CPU_Meter_Reset_App
                             }
                         }
                     }
-                    catch (Exception)
-                    { }
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show("Unable to start CPU Meter again.\nError: " + ex.Message, "CPU Meter Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    }
                 }
             }
         }
