@@ -31,8 +31,7 @@ namespace CPU_Meter_2
 
         public MainWindow()
         {
-            // Runs before the settings and components are set up, so a second copy is asked to
-            // close first.
+            // Runs before the settings and components are set up, so a second copy ends first.
             CheckAlreadyRunning();
             VendorSpecific.Perform();
             Settings.DoBeforeAll();
@@ -58,8 +57,8 @@ namespace CPU_Meter_2
         /// <summary>
         /// Counts running processes with this assembly's name whose executable path equals
         /// VendorSpecific.ProductPath. The current process is one of them, so a count above 1 means
-        /// another copy is running. Processes whose MainModule cannot be read throw and are skipped
-        /// by the empty catch.
+        /// another copy is running, and this one ends at once. Processes whose MainModule cannot be
+        /// read throw and are skipped by the empty catch.
         /// </summary>
         private void CheckAlreadyRunning()
         {
@@ -88,7 +87,7 @@ namespace CPU_Meter_2
                         if (instanceCount > 1)
                         {
                             System.Windows.Forms.MessageBox.Show("An instance of CPU-Meter App is already running.", "CPU-Meter already running", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
-                            this.Close();
+                            Environment.Exit(0);
                         }
                     }
                     catch (Exception ex)
