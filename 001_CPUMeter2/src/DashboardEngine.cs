@@ -513,7 +513,7 @@ namespace CPU_Meter_2
                 // the current one in sizeAr2. The unit must already be lower case for IndexOf to
                 // find it.
                 String unitToPost = Conversions.sizeAr2[Conversions.sizeAr2.IndexOf(unit.ToLower()) + 1];
-                txtBlock_DiskRead_MaxUnit.Text = "1" + trimUnit(unit);
+                txtBlock_DiskRead_MaxUnit.Text = "1" + trimUnit(unitToPost);
                 tooltip.Content = generic + " 1" + unit + " to 1" + unitToPost + "/s" + extra;
                 PercentIs = (Int32)frmtSize;
             }
@@ -548,6 +548,8 @@ namespace CPU_Meter_2
                 return txt;
             }
         }
+        [System.Runtime.InteropServices.DllImport("kernel32.dll")]
+        static extern UInt64 GetTickCount64();
         static internal String SystemStartUpTimeText
         {
             get
@@ -556,11 +558,10 @@ namespace CPU_Meter_2
                 TimeSpan ts;
                 try
                 {
-                    // Environment.TickCount is a signed 32-bit millisecond count, so it turns
-                    // negative after about 24.9 days of uptime. Zero parts are left out except
-                    // seconds: 90061001 ms shows "1 Day, 01 Hour, 01 Minute, 1 Seconds, 1
-                    // Milliseconds".
-                    ts = TimeSpan.FromMilliseconds(Environment.TickCount);
+                    // GetTickCount64, unlike the 32-bit Environment.TickCount, does not wrap after
+                    // about 24.9 days of uptime. Zero parts are left out except seconds: 90061001
+                    // ms shows "1 Day, 01 Hour, 01 Minute, 1 Seconds, 1 Milliseconds".
+                    ts = TimeSpan.FromMilliseconds(GetTickCount64());
                     txt += "* System up time:\n";
                     if (ts.Days > 0)
                     {
@@ -635,10 +636,8 @@ namespace CPU_Meter_2
             try
             {
                 percent = power.BatteryLifePercent;
-                // BatteryLifePercent is a fraction from 0 to 1, scaled here to a percent. If the
-                // text is not a whole number, Parse throws and the result stays 0.
-                string p = (percent * 100).ToString();
-                return_this = Int32.Parse(p);
+                // BatteryLifePercent is a fraction from 0 to 1, scaled here to a whole percent.
+                return_this = (Int32)Math.Round(percent * 100);
             }
             catch (Exception err)
             {
