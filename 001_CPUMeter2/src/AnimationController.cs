@@ -36,7 +36,7 @@ namespace CPU_Meter_2
         internal static MainWindow win;
         private static object _CanAnimThreadExecute = true;
         private static readonly object lk_obj_2 = new object();
-        private static object _NewValue = 0;
+        private static object _NewValue = 0d;
         private static readonly object lk_obj_3 = new object();
         /// <summary>
         /// With a 20 ms pause and a step of 2, a full swing from 0 to 100 takes about 50 steps,
@@ -190,10 +190,10 @@ namespace CPU_Meter_2
                             }
                             else
                             {
-                                // currentStatus is not updated on this path, so when stepping
-                                // resumes it starts from the last animated position, not from this
-                                // one.
-                                RotateKey(newValue);
+                                // The jump is recorded, so when stepping resumes it starts from
+                                // this position and a later reading equal to it is not skipped.
+                                currentStatus = oldValue = newValue;
+                                RotateKey(currentStatus);
                             }
                         }
                         catch (Exception) { }
