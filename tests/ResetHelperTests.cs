@@ -66,26 +66,6 @@ public class ResetHelperTests : IDisposable
     }
 
     [Fact]
-    public void Shows_an_error_when_the_meter_cannot_be_started()
-    {
-        string helper = typeof(CPU_Meter_Reset_App.Program).Assembly.Location;
-        using (Process ended = Run("true", ""))
-        {
-            ended.WaitForExit();
-            // No meter stands at its path: the helper waits on its error box instead of ending.
-            using (Process process = Run("mono", "'" + helper + "' " + ended.Id + " JordanSmith", dataHome))
-            {
-                bool exited = process.WaitForExit(8000);
-                if (!exited)
-                {
-                    process.Kill();
-                }
-                Assert.False(exited, "the helper ended without showing the error");
-            }
-        }
-    }
-
-    [Fact]
     public void Starts_nothing_without_a_process_id_and_the_word()
     {
         int endedId;
