@@ -82,7 +82,7 @@ namespace CPU_Meter_2
                 return processorFreq.NextValue();
             }
         }
-        static Boolean _DontCall_ReadRunning = false;
+        static Boolean _DontCall_DiskRW_ThreadRunning = false;
         static Object lk_obj_4 = new object();
         static internal Boolean DiskRW_ThreadRunning
         {
@@ -90,14 +90,14 @@ namespace CPU_Meter_2
             {
                 lock (lk_obj_4)
                 {
-                    return _DontCall_ReadRunning;
+                    return _DontCall_DiskRW_ThreadRunning;
                 }
             }
             set
             {
                 lock (lk_obj_4)
                 {
-                    _DontCall_ReadRunning = value;
+                    _DontCall_DiskRW_ThreadRunning = value;
                 }
             }
         }
@@ -334,7 +334,7 @@ namespace CPU_Meter_2
         }
         static private String DriveUse()
         {
-            DriveInfo[] ais = DriveInfo.GetDrives();
+            DriveInfo[] drives = DriveInfo.GetDrives();
             Int64 free = 0;
             Int64 total = 0;
             Int32 drivecount = 0;
@@ -352,13 +352,13 @@ namespace CPU_Meter_2
             String rsrvd = "Disk space reserved by\n'";
             bool firstWord = true;
             int IgonreStart = 4;
-            for (Int32 i = 0; i < ais.Length; i++)
+            for (Int32 i = 0; i < drives.Length; i++)
             {
                 try
                 {
-                    DriveInfo ai = ais[i];
-                    var d_type = ai.DriveType;
-                    bool isrdy = ai.IsReady;
+                    DriveInfo drive = drives[i];
+                    var d_type = drive.DriveType;
+                    bool isrdy = drive.IsReady;
                     // Drives that are not ready are skipped entirely. A drive that throws is
                     // logged, counted in errcount and skipped, so one bad drive does not stop the
                     // rest.
@@ -374,17 +374,17 @@ namespace CPU_Meter_2
                             // threshold grows by 4 each time it is passed.
                             if (drivecount > IgonreStart)
                             {
-                                rsrvd += "\n" + ai.Name + " ";
+                                rsrvd += "\n" + drive.Name + " ";
                                 IgonreStart += 4;
                             }
                             else
                             {
-                                rsrvd += ai.Name + " ";
+                                rsrvd += drive.Name + " ";
                             }
                             
-                            temp = ai.TotalSize;
+                            temp = drive.TotalSize;
                             total += temp;
-                            free += ai.TotalFreeSpace;
+                            free += drive.TotalFreeSpace;
                             drivecount += 1;
                         }
                         switch (d_type)
@@ -456,7 +456,7 @@ namespace CPU_Meter_2
         /// Picks the smallest dial scale (50, 100, 300, 500, 700 or 1024) that holds the formatted
         /// speed, and sets the scale label and tooltip to match.
         /// </summary>
-        internal void NormalizeIt(ReadOrWrite rw, TextBlock txtBlock_DiskRead_MaxUnit, System.Windows.Controls.ToolTip tooltip, Double frmtSize, out Int32 MaxIs, out Int32 PercentIs, String unit)
+        internal void NormalizeIt(ReadOrWrite rw, TextBlock txtBlock_MaxUnit, System.Windows.Controls.ToolTip tooltip, Double frmtSize, out Int32 MaxIs, out Int32 PercentIs, String unit)
         {
             String generic = "Speed measure unit: ";
             if (rw == ReadOrWrite.Read)
@@ -474,35 +474,35 @@ namespace CPU_Meter_2
             if ((Int32)frmtSize <= 50)
             {
                 MaxIs = 50;
-                txtBlock_DiskRead_MaxUnit.Text = "50" + trimUnit(unit);
+                txtBlock_MaxUnit.Text = "50" + trimUnit(unit);
                 tooltip.Content = generic + "  1" + unit + " to 50" + unit + "/s" + extra;
                 PercentIs = (Int32)frmtSize;
             }
             else if ((Int32)frmtSize <= 100)
             {
                 MaxIs = 100;
-                txtBlock_DiskRead_MaxUnit.Text = "100" + trimUnit(unit);
+                txtBlock_MaxUnit.Text = "100" + trimUnit(unit);
                 tooltip.Content = generic + " 1" + unit + " to 100" + unit + "/s" + extra;
                 PercentIs = (Int32)frmtSize;
             }
             else if ((Int32)frmtSize <= 300)
             {
                 MaxIs = 300;
-                txtBlock_DiskRead_MaxUnit.Text = "300" + trimUnit(unit);
+                txtBlock_MaxUnit.Text = "300" + trimUnit(unit);
                 tooltip.Content = generic + "  1" + unit + " to 300" + unit + "/s" + extra;
                 PercentIs = (Int32)frmtSize;
             }
             else if ((Int32)frmtSize <= 500)
             {
                 MaxIs = 500;
-                txtBlock_DiskRead_MaxUnit.Text = "500" + trimUnit(unit);
+                txtBlock_MaxUnit.Text = "500" + trimUnit(unit);
                 tooltip.Content = generic + " 1" + unit + " to 500" + unit + "/s" + extra;
                 PercentIs = (Int32)frmtSize;
             }
             else if ((Int32)frmtSize <= 700)
             {
                 MaxIs = 700;
-                txtBlock_DiskRead_MaxUnit.Text = "700" + trimUnit(unit);
+                txtBlock_MaxUnit.Text = "700" + trimUnit(unit);
                 tooltip.Content = generic + " 1" + unit + " to 700" + unit + "/s" + extra;
                 PercentIs = (Int32)frmtSize;
             }
@@ -513,7 +513,7 @@ namespace CPU_Meter_2
                 // the current one in sizeAr2. The unit must already be lower case for IndexOf to
                 // find it.
                 String unitToPost = Conversions.sizeAr2[Conversions.sizeAr2.IndexOf(unit.ToLower()) + 1];
-                txtBlock_DiskRead_MaxUnit.Text = "1" + trimUnit(unitToPost);
+                txtBlock_MaxUnit.Text = "1" + trimUnit(unitToPost);
                 tooltip.Content = generic + " 1" + unit + " to 1" + unitToPost + "/s" + extra;
                 PercentIs = (Int32)frmtSize;
             }
