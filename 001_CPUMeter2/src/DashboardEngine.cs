@@ -231,12 +231,10 @@ namespace CPU_Meter_2
         {
             get
             {
-                Boolean _a = false;
                 lock (lk_obj_7)
                 {
-                    _a = (Boolean)_DontCall_RAMDiskUsed_ThraedRunning;
+                    return (Boolean)_DontCall_RAMDiskUsed_ThraedRunning;
                 }
-                return _a;
             }
             set
             {
@@ -296,8 +294,7 @@ namespace CPU_Meter_2
                                 }
                                 try
                                 {
-                                    int val = RAMStatistics.Ram_Use_percent();
-                                    RAMUseIs = val;
+                                    RAMUseIs = RAMStatistics.Ram_Use_percent();
                                 }
                                 catch (Exception err)
                                 {
@@ -358,13 +355,11 @@ namespace CPU_Meter_2
                 {
                     DriveInfo drive = drives[i];
                     var d_type = drive.DriveType;
-                    bool isrdy = drive.IsReady;
                     // Drives that are not ready are skipped entirely. A drive that throws is
                     // logged, counted in errcount and skipped, so one bad drive does not stop the
                     // rest.
-                    if (isrdy)
+                    if (drive.IsReady)
                     {
-                        Int64 temp = 0;
                         // Unknown drives are left out of the size totals and the drive count, but
                         // they are still tallied by type below.
                         if (d_type != DriveType.Unknown)
@@ -382,8 +377,7 @@ namespace CPU_Meter_2
                                 rsrvd += drive.Name + " ";
                             }
                             
-                            temp = drive.TotalSize;
-                            total += temp;
+                            total += drive.TotalSize;
                             free += drive.TotalFreeSpace;
                             drivecount += 1;
                         }
@@ -631,13 +625,11 @@ namespace CPU_Meter_2
         PowerStatus power = SystemInformation.PowerStatus;
         internal int battery_percentage(out System.Windows.Forms.PowerLineStatus powerStatus)
         {
-            float percent = 0;
             Int32 return_this = 0;
             try
             {
-                percent = power.BatteryLifePercent;
                 // BatteryLifePercent is a fraction from 0 to 1, scaled here to a whole percent.
-                return_this = (Int32)Math.Round(percent * 100);
+                return_this = (Int32)Math.Round(power.BatteryLifePercent * 100);
             }
             catch (Exception err)
             {
@@ -657,9 +649,8 @@ namespace CPU_Meter_2
         static internal MainWindow win;
 
 
-        static private void SetDiskRead_DirectThreadCall_Smaller(String return_value, Double frmtSize, Single OriginalValue)
+        static private void SetDiskRead_DirectThreadCall_Smaller(String txtUnit, Double frmtSize, Single OriginalValue)
         {
-            String txtUnit = return_value;
             Int32 maxis = 0;
             Int32 percentis = 0;
             dr.NormalizeIt(DashbResources.ReadOrWrite.Read, win.txtBlock_DiskRead_MaxUnit, win.txtBlock_DiskRead_MaxUnit_tooltip, frmtSize,
@@ -669,9 +660,8 @@ namespace CPU_Meter_2
             // 50, so the angle is 160 + 117.5 = 277.5.
             win.key_DiskRead_rotate.Angle = 160 + (((0.235) * ((percentis * 100) / maxis)) * 10);
         }
-        static private void SetDiskWrite_DirectThreadCall_Smaller(String return_value, Double frmtSize, Single OriginalValue)
+        static private void SetDiskWrite_DirectThreadCall_Smaller(String txtUnit, Double frmtSize, Single OriginalValue)
         {
-            String txtUnit = return_value;
             Int32 maxis = 0;
             Int32 percentis = 0;
             dr.NormalizeIt(DashbResources.ReadOrWrite.Write, win.txtBlock_DiskWrite_MaxUnit, win.txtBlock_DiskWrite_MaxUnit_tooltip, frmtSize,
@@ -680,7 +670,7 @@ namespace CPU_Meter_2
             // a 300 scale gives 100 percent and 175 + 238 = 413.
             win.key_DiskWrite_Rotate.Angle = 175 + (((0.238) * ((percentis * 100) / maxis)) * 10);
         }
-        static internal void SetDiskReadSpeed(String return_value, Double frmtSize, Single OriginalValue)
+        static internal void SetDiskReadSpeed(String txtUnit, Double frmtSize, Single OriginalValue)
         {
             // Nothing is drawn until the window has been assigned.
             if (win != null)
@@ -697,7 +687,7 @@ namespace CPU_Meter_2
                         // not stop sampling.
                         win.Dispatcher.Invoke(DispatcherPriority.Normal, new System.Windows.Forms.MethodInvoker(delegate()
                         {
-                            SetDiskRead_DirectThreadCall_Bigger(return_value, frmtSize, OriginalValue);
+                            SetDiskRead_DirectThreadCall_Bigger(txtUnit, frmtSize, OriginalValue);
                         }));
                     }
                     catch (Exception)
@@ -711,7 +701,7 @@ namespace CPU_Meter_2
                     {
                         win.Dispatcher.Invoke(DispatcherPriority.Normal, new System.Windows.Forms.MethodInvoker(delegate()
                         {
-                            SetDiskRead_DirectThreadCall_Smaller(return_value, frmtSize, OriginalValue);
+                            SetDiskRead_DirectThreadCall_Smaller(txtUnit, frmtSize, OriginalValue);
                         }));
                     }
                     catch (Exception)
@@ -721,7 +711,7 @@ namespace CPU_Meter_2
                 }
             }
         }
-        static internal void SetDiskWriteSpeed(String return_value, Double frmtSize, Single OriginalValue)
+        static internal void SetDiskWriteSpeed(String txtUnit, Double frmtSize, Single OriginalValue)
         {
             if (win != null)
             {
@@ -731,7 +721,7 @@ namespace CPU_Meter_2
                     {
                         win.Dispatcher.Invoke(DispatcherPriority.Normal, new System.Windows.Forms.MethodInvoker(delegate()
                         {
-                            SetDiskWrite_DirectThreadCall_Bigger(return_value, frmtSize, OriginalValue);
+                            SetDiskWrite_DirectThreadCall_Bigger(txtUnit, frmtSize, OriginalValue);
                         }));
                     }
                     catch (Exception)
@@ -745,7 +735,7 @@ namespace CPU_Meter_2
                     {
                         win.Dispatcher.Invoke(DispatcherPriority.Normal, new System.Windows.Forms.MethodInvoker(delegate()
                         {
-                            SetDiskWrite_DirectThreadCall_Smaller(return_value, frmtSize, OriginalValue);
+                            SetDiskWrite_DirectThreadCall_Smaller(txtUnit, frmtSize, OriginalValue);
                         }));
                     }
                     catch (Exception)
@@ -756,9 +746,8 @@ namespace CPU_Meter_2
             }
         }
 
-        static private void SetDiskRead_DirectThreadCall_Bigger(String return_value, Double frmtSize, Single OriginalValue)
+        static private void SetDiskRead_DirectThreadCall_Bigger(String txtUnit, Double frmtSize, Single OriginalValue)
         {
-            String txtUnit = return_value;
             Int32 maxis = 0;
             Int32 percentis = 0;
             dr.NormalizeIt(DashbResources.ReadOrWrite.Read, win.txtBlock_DiskRead_MaxUnit_1, win.txtBlock_DiskRead_MaxUnit_tooltip_1, frmtSize,
@@ -778,9 +767,8 @@ namespace CPU_Meter_2
             win.key_DiskRead_rotate_1.Angle = 171 + ((0.235 * prcnt) * 10);
 
         }
-        static private void SetDiskWrite_DirectThreadCall_Bigger(String return_value, Double frmtSize, Single OriginalValue)
+        static private void SetDiskWrite_DirectThreadCall_Bigger(String txtUnit, Double frmtSize, Single OriginalValue)
         {
-            String txtUnit = return_value;
             Int32 maxis = 0;
             Int32 percentis = 0;
             dr.NormalizeIt(DashbResources.ReadOrWrite.Write, win.txtBlock_DiskWrite_MaxUnit_1, win.txtBlock_DiskWrite_MaxUnit_tooltip_1, frmtSize,
