@@ -50,12 +50,10 @@ namespace CPU_Meter_2
         {
             get
             {
-                bool __objval = false;
                 lock (lk_obj_1)
                 {
-                    __objval = (bool)_Running;
+                    return (bool)_Running;
                 }
-                return __objval;
             }
             set
             {
@@ -69,12 +67,10 @@ namespace CPU_Meter_2
         {
             get
             {
-                bool __objval = false;
                 lock (lk_obj_2)
                 {
-                    __objval = (bool)_CanAnimThreadExecute;
+                    return (bool)_CanAnimThreadExecute;
                 }
-                return __objval;
             }
 
             set
@@ -90,12 +86,10 @@ namespace CPU_Meter_2
         {
             get
             {
-                double __objval = 0;
                 lock (lk_obj_3)
                 {
-                    __objval = (double)_NewValue;
+                    return (double)_NewValue;
                 }
-                return __objval;
             }
             set
             {

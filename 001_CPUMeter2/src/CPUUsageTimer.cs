@@ -100,12 +100,9 @@ namespace CPU_Meter_2
             {
                 Settings.winInstance.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, (MethodInvoker)delegate()
                 {
-                    string text = "";
-
                     if (Settings._a_BiggerSize)
                     {
-                        text = (int)(num) + "%";
-                        Settings.winInstance.txtBlock_cpuUse_1.Text = text;
+                        Settings.winInstance.txtBlock_cpuUse_1.Text = num + "%";
                         // Frequency is refreshed only in the bigger layout. Here it already runs
                         // on the UI thread, so its own Invoke executes inline.
                         SetProcessorFrequency();
