@@ -78,15 +78,15 @@ namespace CPU_Meter_2
         {
             if (valu > 99)
             {
-                Settings.winInstance.txtBlock_cpuUse_ProcessorFreq.Text = (int)valu + "" + unit.ToString();
+                Settings.winInstance.txtBlock_cpuUse_ProcessorFreq.Text = (int)valu + "" + unit;
             }
             else if (valu > 9)
             {
-                Settings.winInstance.txtBlock_cpuUse_ProcessorFreq.Text = Math.Round(valu, 1) + "" + unit.ToString();
+                Settings.winInstance.txtBlock_cpuUse_ProcessorFreq.Text = Math.Round(valu, 1) + "" + unit;
             }
             else
             {
-                Settings.winInstance.txtBlock_cpuUse_ProcessorFreq.Text = Math.Round(valu, 2) + " " + unit.ToString();
+                Settings.winInstance.txtBlock_cpuUse_ProcessorFreq.Text = Math.Round(valu, 2) + " " + unit;
             }
         }
 
@@ -109,7 +109,7 @@ namespace CPU_Meter_2
                     }
                     else
                     {
-                        Settings.winInstance.txtBlock_cpuUse.Text = (int)(num) + "%";
+                        Settings.winInstance.txtBlock_cpuUse.Text = num + "%";
                     }
 
                     //cpu-tooltip------

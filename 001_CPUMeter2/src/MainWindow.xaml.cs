@@ -67,10 +67,7 @@ namespace CPU_Meter_2
             // start.
             if (!assemblyName.Equals(string.Empty))
             {
-                IEnumerable<Process> assemblyProcess = Process.GetProcesses().Select<Process, Process>(delegate(Process p)
-                {
-                    return p;
-                }).Where<Process>(delegate(Process w)
+                IEnumerable<Process> assemblyProcess = Process.GetProcesses().Where<Process>(delegate(Process w)
                 {
                     return w.ProcessName.Equals(assemblyName);
                 });
@@ -174,25 +171,25 @@ namespace CPU_Meter_2
 
             if (loadX < 0)
             {
-                loadX = workingArea.X + ((double)workingArea.Width - this.Width - 5); // Setting 5-Unit Away From Edge
+                loadX = workingArea.X + (workingArea.Width - this.Width - 5); // Setting 5-Unit Away From Edge
             }
             if (loadY < 0)
             {
-                loadY = workingArea.Y + ((double)workingArea.Height - this.Height);
+                loadY = workingArea.Y + (workingArea.Height - this.Height);
             }
             this.Left = loadX;
             this.Top = loadY;
 
             // Checking If Current Location is Off-Screen
-            if (Left > (workingArea.X + ((double)workingArea.Width - (this.Width))))
+            if (Left > (workingArea.X + (workingArea.Width - (this.Width))))
             {
-                loadX = workingArea.X + ((double)workingArea.Width - this.Width - 5);// Setting 5-Unit Away From Edge
+                loadX = workingArea.X + (workingArea.Width - this.Width - 5);// Setting 5-Unit Away From Edge
                 this.Left = loadX;
             }
 
-            if (Top > (workingArea.Y + ((double)workingArea.Height - (this.Height))))
+            if (Top > (workingArea.Y + (workingArea.Height - (this.Height))))
             {
-                loadY = workingArea.Y + ((double)workingArea.Height - this.Height);
+                loadY = workingArea.Y + (workingArea.Height - this.Height);
                 this.Top = loadY;
             }
         }
@@ -264,15 +261,15 @@ namespace CPU_Meter_2
             {
                 if (loadedUnit_inSettings == Settings.SpeedUnits.Fast)
                 {
-                    menu_Speed_Fast.IsChecked = new bool?(true);
+                    menu_Speed_Fast.IsChecked = true;
                 }
                 else if (loadedUnit_inSettings == Settings.SpeedUnits.Normal)
                 {
-                    menu_Speed_Normal.IsChecked = new bool?(true);
+                    menu_Speed_Normal.IsChecked = true;
                 }
                 else if (loadedUnit_inSettings == Settings.SpeedUnits.Slow)
                 {
-                    menu_Speed_Slow.IsChecked = new bool?(true);
+                    menu_Speed_Slow.IsChecked = true;
                 }
             }
         }
@@ -485,23 +482,23 @@ namespace CPU_Meter_2
             if (SettingsApplied && !Applying) // SettingsApplied
             {
                 Applying = true;
-                this.menu_Speed_Fast.IsChecked = new bool?(false);
-                this.menu_Speed_Normal.IsChecked = new bool?(false);
-                this.menu_Speed_Slow.IsChecked = new bool?(false);
+                this.menu_Speed_Fast.IsChecked = false;
+                this.menu_Speed_Normal.IsChecked = false;
+                this.menu_Speed_Slow.IsChecked = false;
 
                 if (e.Source.Equals(this.menu_Speed_Fast))
                 {
-                    this.menu_Speed_Fast.IsChecked = new bool?(true);
+                    this.menu_Speed_Fast.IsChecked = true;
                     Settings._Loader_RefreshTime = Settings.SpeedUnits.Fast;
                 }
                 else if (e.Source.Equals(this.menu_Speed_Normal))
                 {
-                    this.menu_Speed_Normal.IsChecked = new bool?(true);
+                    this.menu_Speed_Normal.IsChecked = true;
                     Settings._Loader_RefreshTime = Settings.SpeedUnits.Normal;
                 }
                 else if (e.Source.Equals(this.menu_Speed_Slow))
                 {
-                    this.menu_Speed_Slow.IsChecked = new bool?(true);
+                    this.menu_Speed_Slow.IsChecked = true;
                     Settings._Loader_RefreshTime = Settings.SpeedUnits.Slow;
                 }
                 Applying = false;
@@ -556,22 +553,22 @@ namespace CPU_Meter_2
             switch (Settings._a_Opacity)
             {
                 case 20:
-                    this.radiobt_20P.IsChecked = new bool?(true);
+                    this.radiobt_20P.IsChecked = true;
                     return;
                 case 40:
-                    this.radiobt_40P.IsChecked = new bool?(true);
+                    this.radiobt_40P.IsChecked = true;
                     return;
                 case 60:
-                    this.radiobt_60P.IsChecked = new bool?(true);
+                    this.radiobt_60P.IsChecked = true;
                     return;
                 case 80:
-                    this.radiobt_80P.IsChecked = new bool?(true);
+                    this.radiobt_80P.IsChecked = true;
                     return;
                 case 100:
-                    this.radiobt_100P.IsChecked = new bool?(true);
+                    this.radiobt_100P.IsChecked = true;
                     return;
                 default:
-                    this.radiobt_100P.IsChecked = new bool?(true);
+                    this.radiobt_100P.IsChecked = true;
                     return;
             }
         }
