@@ -35,14 +35,13 @@ namespace CPU_Meter_Reset_App
                     try
                     {
                         int n = 0;
-                        bool boolc;
+                        bool processRunning;
                         do
                         {
-                            int K = Convert.ToInt32(args[0]);
+                            int processId = Convert.ToInt32(args[0]);
                             // Polls the whole process list every 300 ms for a process whose Id
                             // equals the first argument; the loop ends once it is gone.
-                            IEnumerable<Process> g = Process.GetProcesses().Select(s => s).Where(w => w.Id.Equals(K));
-                            boolc = g.Count() > 0;
+                            processRunning = Process.GetProcesses().Where(w => w.Id.Equals(processId)).Count() > 0;
                             n = n + 300;
                             // The counter grows by 300 per pass, so after about 67 passes (20100 >
                             // 20000), roughly 20 seconds, the helper exits without restarting
@@ -54,13 +53,13 @@ namespace CPU_Meter_Reset_App
                             }
                             Thread.Sleep(300);
                         }
-                        while (boolc == true);
+                        while (processRunning == true);
                         {
                             // Reached only after the process has vanished within the time limit,
-                            // so boolc is always false here.
-                            if (boolc == false)
+                            // so processRunning is always false here.
+                            if (processRunning == false)
                             {
-                                Process.Start(ProductDirectory + Path.DirectorySeparatorChar + @"CPU_Meter_App.exe");
+                                Process.Start(ProductPath);
                                 // Keeps the helper alive for 4 seconds after launching the meter.
                                 Thread.Sleep(4000);
                             }
